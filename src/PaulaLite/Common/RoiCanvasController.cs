@@ -91,6 +91,7 @@ public sealed class RoiCanvasController
         if (Rois.CountForCurrentType() >= 5)
         {
             MessageBox.Show(Localization.Messages_MaxRoisReached);
+            return;
         }
         isInRoiDrawing = true;
         if (isCurrentPointSet)
@@ -213,6 +214,7 @@ public sealed class RoiCanvasController
 
     public void Save()
     {
+        Directory.CreateDirectory(HelperFolder);
         DataContractSerializer serializer = new DataContractSerializer(typeof(RoisCollection));
         Stream writer = new FileStream(ROISFile, FileMode.Create, FileAccess.Write);
         serializer.WriteObject(writer, Rois);

@@ -111,7 +111,7 @@ internal sealed partial class MethodInterpreter {
     }
     private void ExecuteStoreLocalShort(ValueDescriptor operand) {
         ByteValue index = ((ByteValue)(operand));
-        this.localValues[index.Value()].Assign(this.PopOperand());
+        this.localValues[index.Value()].ConvertFrom(this.PopOperand());
     }
     private FieldInfo ResolveFieldToken(int token, MemberToken memberToken, ref bool cacheable) {
         if (memberToken.GetKind() == 0) {
@@ -909,7 +909,7 @@ internal sealed partial class MethodInterpreter {
     private void ExecuteStoreLocalIndexed(ValueDescriptor operand) {
         Int64Value index = ((Int64Value)(operand));
         ValueDescriptor value = this.PopOperand();
-        this.localValues[(int)index.GetValue()].Assign(value);
+        this.localValues[(int)index.GetValue()].ConvertFrom(value);
     }
     private static void EmitUnboxOrCast(ILGenerator generator, Type type) {
         if (type.IsValueType || TypeHelper.Unwrap(type).IsGenericParameter) {

@@ -73,9 +73,9 @@ internal sealed class BinaryDataReader : global::System.IDisposable {
         if ((this.stream.CanRead() == false)) {
             return -1;
         }
-        long origPos = this.stream.CanWrite();
+        long origPos = this.stream.GetOffset();
         int result = this.ReadCharCode();
-        this.stream.Seek(origPos);
+        this.stream.SetOffset(origPos);
         return result;
     }
 
@@ -240,7 +240,7 @@ internal sealed class BinaryDataReader : global::System.IDisposable {
         int byteCount = 0;
         long charPos = 0;
         if (this.stream.CanRead()) {
-            charPos = this.stream.CanWrite();
+            charPos = this.stream.GetOffset();
         }
         if ((this.charBytes == null)) {
             this.charBytes = new byte[128];
@@ -270,7 +270,7 @@ internal sealed class BinaryDataReader : global::System.IDisposable {
             }
             catch {
                 if (this.stream.CanRead()) {
-                    this.stream.ReadAt((charPos - this.stream.CanWrite()), 1);
+                    this.stream.ReadAt((charPos - this.stream.GetOffset()), 1);
                 }
                 throw;
             }
@@ -644,10 +644,10 @@ internal sealed class EnumValue : ValueDescriptor {
                     this.SetEnum(((global::System.Enum)(global::System.Enum.ToObject(this.enumValue.GetType(), ((LongValue)(source)).Value()))));
                     break;
                 case 7:
-                    this.SetEnum(((global::System.Enum)(global::System.Enum.ToObject(this.enumValue.GetType(), ((Int64Value)(source)).jh()))));
+                    this.SetEnum(((global::System.Enum)(global::System.Enum.ToObject(this.enumValue.GetType(), ((Int64Value)(source)).GetValue()))));
                     break;
                 case 5:
-                    this.SetEnum(((global::System.Enum)(global::System.Enum.ToObject(this.enumValue.GetType(), ((UInt32Value)(source)).lo()))));
+                    this.SetEnum(((global::System.Enum)(global::System.Enum.ToObject(this.enumValue.GetType(), ((UInt32Value)(source)).GetValue()))));
                     break;
                 case 13:
                     this.SetEnum(((global::System.Enum)(global::System.Enum.ToObject(this.enumValue.GetType(), ((UnsignedLongValue)(source)).GetValue()))));
@@ -678,7 +678,7 @@ internal sealed class EnumValue : ValueDescriptor {
     }
 }
 
-internal static class SignatureVerifier {
+internal static partial class SignatureVerifier {
     private static CipherTransform transform;
 
     private static bool initialized;
@@ -898,10 +898,10 @@ internal sealed class SByteValue : ValueDescriptor {
                     this.SetSByte(unchecked(((sbyte)(((IntegerValue)(source)).GetValue()))));
                     break;
                 case 7:
-                    this.SetSByte(unchecked(((sbyte)(((Int64Value)(source)).jh()))));
+                    this.SetSByte(unchecked(((sbyte)(((Int64Value)(source)).GetValue()))));
                     break;
                 case 5:
-                    this.SetSByte(unchecked(((sbyte)(((UInt32Value)(source)).lo()))));
+                    this.SetSByte(unchecked(((sbyte)(((UInt32Value)(source)).GetValue()))));
                     break;
                 case 23:
                     this.SetSByte(unchecked(((sbyte)(((LongValue)(source)).Value()))));
@@ -919,7 +919,7 @@ internal sealed class SByteValue : ValueDescriptor {
                     this.SetSByte(unchecked(((sbyte)(((FloatValue)(source)).Value()))));
                     break;
                 case 1:
-                    this.SetSByte(unchecked(((sbyte)(((DoubleValue)(source)).ks()))));
+                    this.SetSByte(unchecked(((sbyte)(((DoubleValue)(source)).GetValue()))));
                     break;
                 default:
                     throw new global::System.ArgumentOutOfRangeException();
