@@ -51,6 +51,13 @@ public class InterpreterTests
     }
 
     [Fact]
+    public void ANegativeEnumConvertsToInt64AndToByte()
+    {
+        Assert.Equal(-1L, Run("EnumToInt64", 0, 0, (DayOfWeek)(-1)));
+        Assert.Equal(255, Run("EnumToByte", 0, 0, (DayOfWeek)(-1)));
+    }
+
+    [Fact]
     public void StoreThroughALocalsAddressWritesTheLocal()
     {
         Assert.Equal(31, Run("StoreThroughAddress", 0, 0, 31));
@@ -98,6 +105,10 @@ public class InterpreterTests
 
             int none = Method("None", typeof(InterpreterTests), typeof(int), true);
             Body("Unsupported", none, Ints, Code(OpCodes.Ldc_I4_1, OpCodes.Ret));
+            Body("EnumToInt64", Method("ToInt64", typeof(InterpreterTests), typeof(long), true, typeof(int), typeof(int), typeof(DayOfWeek)), Ints,
+                Code(OpCodes.Ldarg_2, OpCodes.Conv_Ovf_I8, OpCodes.Ret));
+            Body("EnumToByte", Method("ToByte", typeof(InterpreterTests), typeof(int), true, typeof(int), typeof(int), typeof(DayOfWeek)), Ints,
+                Code(OpCodes.Ldarg_2, OpCodes.Conv_U1, OpCodes.Ret));
             Body("StoreThroughAddress", compute, Ints, Code(OpCodes.Ldloca_S).Byte(3).Op(OpCodes.Ldarg_2).Op(OpCodes.Stind_I4).Op(OpCodes.Ldloc_3).Op(OpCodes.Ret));
             int objectValue = stream.Position;
             stream.Byte(0).Int32(typeof(ObjectValue).MetadataToken);

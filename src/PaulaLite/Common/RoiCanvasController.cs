@@ -102,6 +102,7 @@ public sealed class RoiCanvasController
         Point point = e.GetPosition(playbackControlRoi);
         DrawPendingSegment(point);
         polyRoiPoints.Add(point);
+        e.Handled = true;
     }
 
     void RoiControl_MouseMove(object sender, MouseEventArgs e)

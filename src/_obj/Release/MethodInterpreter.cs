@@ -475,7 +475,7 @@ internal sealed partial class MethodInterpreter {
                     converted = checked((byte)(System.Convert.ToUInt64(((EnumValue)value).GetEnum())));
                 }
                 else {
-                    converted = ((byte)(System.Convert.ToUInt64(((EnumValue)value).GetEnum())));
+                    converted = ((byte)(System.Convert.ToInt64(((EnumValue)value).GetEnum())));
                 }
                 break;
             case  1:
@@ -676,10 +676,10 @@ internal sealed partial class MethodInterpreter {
                 break;
             case  16:
                 if (checkOverflow) {
-                    converted = checked((long)(System.Convert.ToUInt64(((EnumValue)value).GetEnum())));
+                    converted = System.Convert.ToInt64(((EnumValue)value).GetEnum());
                 }
                 else {
-                    converted = ((long)(System.Convert.ToUInt64(((EnumValue)value).GetEnum())));
+                    converted = System.Convert.ToInt64(((EnumValue)value).GetEnum());
                 }
                 break;
             case  1:
