@@ -438,7 +438,7 @@ internal sealed class BinaryDataReader : global::System.IDisposable {
         return result;
     }
 
-    public float ReadSingle2() {
+    public float ReadSingle() {
         this.FillBuffer(4);
         byte[] data = this.buffer;
         byte[] ordered = this.GetBuffer();
@@ -449,7 +449,7 @@ internal sealed class BinaryDataReader : global::System.IDisposable {
         return this.GetBinaryReader(ordered).ReadSingle();
     }
 
-    public double ReadDouble2() {
+    public double ReadDouble() {
         this.FillBuffer(8);
         byte[] data = this.buffer;
         byte[] ordered = this.GetBuffer();
@@ -635,7 +635,7 @@ internal sealed class EnumValue : ValueDescriptor {
                     }
                     break;
                 case 22:
-                    this.SetEnum(((global::System.Enum)(global::System.Enum.ToObject(this.enumValue.GetType(), ((ByteValue2)(source)).jf()))));
+                    this.SetEnum(((global::System.Enum)(global::System.Enum.ToObject(this.enumValue.GetType(), ((ByteValue2)(source)).Value()))));
                     break;
                 case 17:
                     this.SetEnum(((global::System.Enum)(global::System.Enum.ToObject(this.enumValue.GetType(), ((IntegerValue)(source)).GetValue()))));
@@ -880,7 +880,7 @@ internal sealed class SByteValue : ValueDescriptor {
         this.ValueType(source.ValueType());
         switch (source.GetQualifier()) {
                 case 18:
-                    this.SetSByte(global::System.Convert.ToSByte(((BooleanValue)(source)).kq()));
+                    this.SetSByte(global::System.Convert.ToSByte(((BooleanValue)(source)).Value()));
                     break;
                 case 3:
                     this.SetSByte(((SByteValue)(source)).GetSByte());
@@ -892,7 +892,7 @@ internal sealed class SByteValue : ValueDescriptor {
                     this.SetSByte(unchecked(((sbyte)(((ByteValue)(source)).Value()))));
                     break;
                 case 22:
-                    this.SetSByte(unchecked(((sbyte)(((ByteValue2)(source)).jf()))));
+                    this.SetSByte(unchecked(((sbyte)(((ByteValue2)(source)).Value()))));
                     break;
                 case 17:
                     this.SetSByte(unchecked(((sbyte)(((IntegerValue)(source)).GetValue()))));

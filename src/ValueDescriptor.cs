@@ -61,13 +61,13 @@ internal abstract class ValueDescriptor {
             case 17:
                 return ((IntegerValue)source).GetValue();
             case 18:
-                return ((BooleanValue)source).kq() ? 1 : 0;
+                return ((BooleanValue)source).Value() ? 1 : 0;
             case 20:
                 return ((ByteValue)source).Value();
             case 21:
                 return ((IntPtrValue)source).Value().ToInt64();
             case 22:
-                return ((ByteValue2)source).jf();
+                return ((ByteValue2)source).Value();
             case 23:
                 return ((LongValue)source).Value();
             case 14:
@@ -248,7 +248,7 @@ internal sealed class ByteValue : ValueBase<byte> {
 
 // A signed 16-bit value.
 internal sealed class ByteValue2 : ValueBase<short> {
-    public short jf() {
+    public short Value() {
         return this.value;
     }
 
@@ -262,7 +262,7 @@ internal sealed class ByteValue2 : ValueBase<short> {
 }
 
 internal sealed class BooleanValue : ValueBase<bool> {
-    public bool kq() {
+    public bool Value() {
         return this.value;
     }
 

@@ -13,7 +13,7 @@ public class ValueTests
         Assert.Equal("Paula Lite", reader.ReadString());
         Assert.Equal(300, reader.Read7BitEncodedInt());
         Assert.Equal(-123456789, reader.ReadInt32());
-        Assert.Equal(Math.PI, reader.ReadDouble2());
+        Assert.Equal(Math.PI, reader.ReadDouble());
         BinaryDataReader other = new BinaryDataReader(new ByteStreamBase(new MemoryStream(new BodyWriter().Int32(-123456789).ToArray())));
         Assert.Equal(-123456789, other.ReadInt32());
     }
