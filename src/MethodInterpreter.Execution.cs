@@ -226,10 +226,10 @@ internal sealed partial class MethodInterpreter {
             return;
         }
         foreach (RangeInfo clause in this.clauses) {
-            if ((clause.SecondaryInt() == 0) && (clause.QuaternaryUint() <= this.currentOffset) && (this.currentOffset < clause.TertiaryUint())
-                        && this.ResolveType(clause.PrimaryInt(), true).IsInstanceOfType(exception)) {
+            if ((clause.Kind() == 0) && (clause.TryStart() <= this.currentOffset) && (this.currentOffset < clause.TryEnd())
+                        && this.ResolveType(clause.CatchType(), true).IsInstanceOfType(exception)) {
                 this.StoreValue(ValueFactory.Create(exception, exception.GetType()));
-                this.SetPendingUInt(clause.SecondaryUint());
+                this.SetPendingUInt(clause.HandlerStart());
                 return;
             }
         }
@@ -659,8 +659,7 @@ internal sealed class CallSiteInfo {
     }
 }
 
-// An exception clause: kind (SecondaryInt), catch type position (PrimaryInt), try start (QuaternaryUint),
-// try end (TertiaryUint), handler start (SecondaryUint) and handler end (PrimaryUint).
+// An exception clause: its kind (0 = catch), catch type position and the try and handler offsets.
 internal sealed class RangeInfo {
     private int kind;
     private int catchType;
@@ -669,47 +668,47 @@ internal sealed class RangeInfo {
     private uint handlerStart;
     private uint handlerEnd;
 
-    public int SecondaryInt() {
+    public int Kind() {
         return this.kind;
     }
 
-    public void SecondaryInt(int value) {
+    public void Kind(int value) {
         this.kind = value;
     }
 
-    public int PrimaryInt() {
+    public int CatchType() {
         return this.catchType;
     }
 
-    public void PrimaryInt(int value) {
+    public void CatchType(int value) {
         this.catchType = value;
     }
 
-    public uint QuaternaryUint() {
+    public uint TryStart() {
         return this.tryStart;
     }
 
-    public void QuaternaryUint(uint value) {
+    public void TryStart(uint value) {
         this.tryStart = value;
     }
 
-    public uint TertiaryUint() {
+    public uint TryEnd() {
         return this.tryEnd;
     }
 
-    public void TertiaryUint(uint value) {
+    public void TryEnd(uint value) {
         this.tryEnd = value;
     }
 
-    public uint SecondaryUint() {
+    public uint HandlerStart() {
         return this.handlerStart;
     }
 
-    public void SecondaryUint(uint value) {
+    public void HandlerStart(uint value) {
         this.handlerStart = value;
     }
 
-    public void PrimaryUint(uint value) {
+    public void HandlerEnd(uint value) {
         this.handlerEnd = value;
     }
 }

@@ -495,12 +495,12 @@ internal sealed partial class MethodInterpreter {
     }
     private static RangeInfo ReadRange(BinaryDataReader reader) {
         RangeInfo range = new RangeInfo();
-        range.SecondaryInt(((int)(reader.ReadByte())));
-        range.PrimaryInt(reader.ReadInt32());
-        range.QuaternaryUint(reader.ReadUInt32());
-        range.TertiaryUint(reader.ReadUInt32());
-        range.SecondaryUint(reader.ReadUInt32());
-        range.PrimaryUint(reader.ReadUInt32());
+        range.Kind(((int)(reader.ReadByte())));
+        range.CatchType(reader.ReadInt32());
+        range.TryStart(reader.ReadUInt32());
+        range.TryEnd(reader.ReadUInt32());
+        range.HandlerStart(reader.ReadUInt32());
+        range.HandlerEnd(reader.ReadUInt32());
         return range;
     }
     private void ExecuteCallSite(CallSiteInfo callSite) {
