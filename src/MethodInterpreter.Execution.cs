@@ -83,7 +83,7 @@ internal sealed partial class MethodInterpreter {
     //   The code: each instruction is its CIL opcode (0xFE, then the second byte, for a two-byte one) and its operand: a
     //     Byte local index (ShortInlineVar), a UInt16 one (InlineVar), a UInt32 code offset (InlineBrTarget), else an
     //     Int32 position of a member.
-    //   A member (ReadLocalSignature): Byte kind, then 0: Int32 metadata token in this assembly's module; 1: String type
+    //   A member (ReadMemberToken): Byte kind, then 0: Int32 metadata token in this assembly's module; 1: String type
     //     name; 2: method record: String name, Int32 declaring type, return type and parameter count positions, the
     //     parameters' type positions (a generic method's type arguments where flag 2 is set), Byte flags (1 = static);
     //     3: field: Int32 declaring type position, String name, Boolean static; 4: call site: Int32 method record
@@ -114,7 +114,7 @@ internal sealed partial class MethodInterpreter {
             this.clauses[index] = MethodInterpreter.ReadRange(reader);
         }
         this.codeReader = new BinaryDataReader(new ByteBufferStream(reader.ReadBytes(reader.ReadInt32())));
-        this.methodBody = (MemberRecord)this.ReadLocalSignature(signature).GetRecord();
+        this.methodBody = (MemberRecord)this.ReadMemberToken(signature).GetRecord();
     }
     private BinaryDataReader ReaderAt(long position) {
         this.ilStream.Position = position;
@@ -124,8 +124,8 @@ internal sealed partial class MethodInterpreter {
         this.classTypeArguments = classTypeArgs;
         this.methodTypeArgs = methodTypeArgs;
         List<Type> argumentTypes = new List<Type>();
-        if (!this.methodBody.IsPrimary()) {
-            argumentTypes.Add(this.ResolveType(this.methodBody.ReturnParameter().GetToken(), true));
+        if (!this.methodBody.IsStatic()) {
+            argumentTypes.Add(this.ResolveType(this.methodBody.DeclaringType().GetToken(), true));
         }
         argumentTypes.AddRange(this.methodBody.Parameters().Select(parameter => this.ResolveType(parameter.GetToken(), true)));
         this.argumentValues = new ValueDescriptor[argumentTypes.Count];
@@ -133,7 +133,7 @@ internal sealed partial class MethodInterpreter {
             this.argumentValues[index] = ValueFactory.Create(null, argumentTypes[index]).ConvertFrom(ValueFactory.Create(arguments[index], null));
         }
         this.localValues = this.localTypes.Select(token => ValueFactory.Create(null, this.ResolveType(token, true))).ToArray();
-        this.returnType = this.ResolveType(this.methodBody.DefaultValue().GetToken(), true);
+        this.returnType = this.ResolveType(this.methodBody.ReturnType().GetToken(), true);
         this.ExecuteWithHandlers();
         if (this.returnType == voidType) {
             return null;
@@ -144,7 +144,7 @@ internal sealed partial class MethodInterpreter {
         MethodInterpreter callee = new MethodInterpreter();
         callee.ilStream = this.ilStream;
         callee.LoadBody(position);
-        object[] arguments = new object[callee.methodBody.Parameters().Length + (callee.methodBody.IsPrimary() ? 0 : 1)];
+        object[] arguments = new object[callee.methodBody.Parameters().Length + (callee.methodBody.IsStatic() ? 0 : 1)];
         for (int index = arguments.Length - 1; index >= 0; index--) {
             arguments[index] = this.PopOperand().ToObject();
         }
@@ -266,7 +266,7 @@ internal sealed partial class MethodInterpreter {
     }
     // A call site runs another body of the stream; any other method is called through reflection.
     private void CallMethod(int token, bool isVirtualCall) {
-        CallSiteInfo callSite = this.ReadLocalSignature(token).GetRecord() as CallSiteInfo;
+        CallSiteInfo callSite = this.ReadMemberToken(token).GetRecord() as CallSiteInfo;
         if (callSite != null) {
             this.ExecuteCallSite(callSite);
         }
@@ -396,7 +396,7 @@ internal sealed partial class MethodInterpreter {
         object instance = value.ToObject();
         return (instance != null) && type.IsInstanceOfType(instance);
     }
-    private MemberToken ReadLocalSignature(int token) {
+    private MemberToken ReadMemberToken(int token) {
         BinaryDataReader reader = this.ReaderAt(token);
         int kind = reader.ReadByte();
         switch (kind) {
@@ -414,7 +414,7 @@ internal sealed partial class MethodInterpreter {
     }
     // inContext: a module token is resolved with the running body's generic arguments.
     private Type ResolveType(int token, bool inContext) {
-        MemberToken memberToken = this.ReadLocalSignature(token);
+        MemberToken memberToken = this.ReadMemberToken(token);
         if (memberToken.GetKind() != 0) {
             return Type.GetType((string)memberToken.GetRecord(), true);
         }
@@ -430,7 +430,7 @@ internal sealed partial class MethodInterpreter {
                 return (FieldInfo)cached;
             }
             bool cacheable = true;
-            FieldInfo field = this.ResolveFieldToken(token, this.ReadLocalSignature(token), ref cacheable);
+            FieldInfo field = this.ResolveFieldToken(token, this.ReadMemberToken(token), ref cacheable);
             if (cacheable) {
                 fieldInfoCache.Add(token, field);
             }
@@ -439,9 +439,9 @@ internal sealed partial class MethodInterpreter {
     }
     // A generic method, its type arguments in the record's parameters.
     private MethodBase ResolveMethod(MemberRecord record) {
-        Type declaringType = this.ResolveType(record.ReturnParameter().GetToken(), false);
+        Type declaringType = this.ResolveType(record.DeclaringType().GetToken(), false);
         Type[] typeArguments = record.Parameters().Select(parameter => this.ResolveType(parameter.GetToken(), true)).ToArray();
-        foreach (MethodInfo candidate in declaringType.GetMethods(this.BuildBindingFlags(record.IsPrimary()))) {
+        foreach (MethodInfo candidate in declaringType.GetMethods(this.BuildBindingFlags(record.IsStatic()))) {
             if ((candidate.Name == record.Name()) && candidate.IsGenericMethodDefinition && (candidate.GetGenericArguments().Length == typeArguments.Length)) {
                 return candidate.MakeGenericMethod(typeArguments);
             }
@@ -570,7 +570,7 @@ internal sealed class MemberToken {
     }
 }
 
-// A method: its name, declaring type (ReturnParameter), return type (DefaultValue) and parameter types.
+// A method: its name, declaring type, return type and parameter types.
 internal sealed class MemberRecord {
     private readonly string name;
     private readonly MemberToken declaringType;
@@ -593,11 +593,11 @@ internal sealed class MemberRecord {
         return this.name;
     }
 
-    public MemberToken ReturnParameter() {
+    public MemberToken DeclaringType() {
         return this.declaringType;
     }
 
-    public MemberToken DefaultValue() {
+    public MemberToken ReturnType() {
         return this.returnType;
     }
 
@@ -605,18 +605,17 @@ internal sealed class MemberRecord {
         return this.parameters;
     }
 
-    // Static.
-    public bool IsPrimary() {
+    public bool IsStatic() {
         return (this.flags & 1) != 0;
     }
 
     // A generic method's instance.
-    public bool IsSecondary() {
+    public bool IsGenericMethod() {
         return (this.flags & 2) != 0;
     }
 }
 
-// A field: its declaring type (GetOperand), name (GetLabel) and whether it is static (GetHasFlag).
+// A field: its declaring type, name and whether it is static.
 internal sealed class LabeledNode {
     private readonly MemberToken declaringType;
     private readonly string name;
@@ -628,15 +627,15 @@ internal sealed class LabeledNode {
         this.isStatic = reader.ReadBoolean();
     }
 
-    public MemberToken GetOperand() {
+    public MemberToken GetDeclaringType() {
         return this.declaringType;
     }
 
-    public string GetLabel() {
+    public string GetName() {
         return this.name;
     }
 
-    public bool GetHasFlag() {
+    public bool IsStatic() {
         return this.isStatic;
     }
 }

@@ -120,12 +120,12 @@ internal sealed partial class MethodInterpreter {
         }
         else {
             LabeledNode node = ((LabeledNode)(memberToken.GetRecord()));
-            Type declaringType = this.ResolveType(node.GetOperand().GetToken(), false);
+            Type declaringType = this.ResolveType(node.GetDeclaringType().GetToken(), false);
             if (declaringType.IsGenericType) {
                 cacheable = false;
             }
-            BindingFlags flags = this.BuildBindingFlags(node.GetHasFlag());
-            return declaringType.GetField(node.GetLabel(), flags);
+            BindingFlags flags = this.BuildBindingFlags(node.IsStatic());
+            return declaringType.GetField(node.GetName(), flags);
         }
     }
     private void ExecuteConvertIntPtr(ValueDescriptor operand) {
@@ -386,11 +386,11 @@ internal sealed partial class MethodInterpreter {
             }
             else {
                 MemberRecord record = ((MemberRecord)(memberToken.GetRecord()));
-                if (record.IsSecondary()) {
+                if (record.IsGenericMethod()) {
                     return this.ResolveMethod(record);
                 }
-                Type declaringType = this.ResolveType(record.ReturnParameter().GetToken(), false);
-                Type returnType = this.ResolveType(record.DefaultValue().GetToken(), true);
+                Type declaringType = this.ResolveType(record.DeclaringType().GetToken(), false);
+                Type returnType = this.ResolveType(record.ReturnType().GetToken(), true);
                 Type[] parameterTypes = new Type[record.Parameters().Length];
                 for (int index = 0; index < parameterTypes.Length; index++) {
                     parameterTypes[index] = this.ResolveType(record.Parameters()[index].GetToken(), true);
@@ -408,7 +408,7 @@ internal sealed partial class MethodInterpreter {
                     }
                     return constructor;
                 }
-                BindingFlags flags = this.BuildBindingFlags(record.IsPrimary());
+                BindingFlags flags = this.BuildBindingFlags(record.IsStatic());
                 MethodInfo found = null;
                 try {
                     found = declaringType.GetMethod(record.Name(), flags, null, CallingConventions.Any, parameterTypes, null);
@@ -504,7 +504,7 @@ internal sealed partial class MethodInterpreter {
         return range;
     }
     private void ExecuteCallSite(CallSiteInfo callSite) {
-        MemberToken memberToken = this.ReadLocalSignature(callSite.GetToken());
+        MemberToken memberToken = this.ReadMemberToken(callSite.GetToken());
         MemberRecord record = ((MemberRecord)(memberToken.GetRecord()));
         MethodBase method = this.ResolveMethodReference(callSite.GetToken(), memberToken);
         ParameterInfo[] parameters = method.GetParameters();
@@ -756,7 +756,7 @@ internal sealed partial class MethodInterpreter {
     }
     [DebuggerNonUserCode()]
     private MethodBase ResolveMethodToken(int token) {
-        MemberToken memberToken = this.ReadLocalSignature(token);
+        MemberToken memberToken = this.ReadMemberToken(token);
         MethodBase method = this.ResolveMethodReference(token, memberToken);
         this.CheckSecurityTransparency(method);
         return method;
