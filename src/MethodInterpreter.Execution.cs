@@ -8,7 +8,7 @@ using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Threading;
 internal sealed partial class MethodInterpreter {
-    private static readonly Dictionary<int, object> fieldInfoCache = new Dictionary<int, object>();
+    private static readonly Dictionary<int, object> memberCache = new Dictionary<int, object>();
     private static readonly Type voidType = typeof(void);
     // The opcodes that have a handler; any other goes to ExecuteUnsupported.
     private static readonly Dictionary<OpCode, Action<MethodInterpreter, ValueDescriptor>> handlers = new Dictionary<OpCode, Action<MethodInterpreter, ValueDescriptor>> {
@@ -68,9 +68,9 @@ internal sealed partial class MethodInterpreter {
     private ValueDescriptor[] localValues;
     private ValueDescriptor[] argumentValues;
     private Type returnType;
-    private uint? lastOffset;
+    private uint? pendingTarget;
     private uint currentOffset;
-    private bool isAborted;
+    private bool hasReturned;
     private Type[] methodTypeArgs;
     private Type[] classTypeArguments;
 
@@ -153,13 +153,13 @@ internal sealed partial class MethodInterpreter {
         }
         object result = callee.InvokeMethod(arguments, classTypeArgs, methodTypeArgs, null);
         if (callee.returnType != voidType) {
-            this.StoreValue(ValueFactory.Create(result, callee.returnType));
+            this.PushValue(ValueFactory.Create(result, callee.returnType));
         }
     }
     // Runs instructions until the code ends, the body returns or a jump is pending.
-    private void RunWithExceptionHandling() {
+    private void RunToNextJump() {
         ByteStreamBase source = this.codeReader.GetSource();
-        while (!this.isAborted && !this.lastOffset.HasValue && (source.GetOffset() < source.GetLimit())) {
+        while (!this.hasReturned && !this.pendingTarget.HasValue && (source.GetOffset() < source.GetLimit())) {
             this.currentOffset = (uint)source.GetOffset();
             int value = this.codeReader.ReadByte();
             if (value == 0xFE) {
@@ -192,7 +192,7 @@ internal sealed partial class MethodInterpreter {
         return this.stack.Pop();
     }
     // The evaluation stack holds CIL's stack kinds: a narrower value widens and keeps its declared type.
-    private void StoreValue(ValueDescriptor value) {
+    private void PushValue(ValueDescriptor value) {
         switch (value.GetTypeCode()) {
             case 0:
                 value = new DoubleValue().Copy(value);
@@ -214,22 +214,22 @@ internal sealed partial class MethodInterpreter {
     private void StoreLocal(int index) {
         this.localValues[index].ConvertFrom(this.PopOperand());
     }
-    private void SetPendingUInt(uint target) {
-        this.lastOffset = target;
+    private void SetPendingTarget(uint target) {
+        this.pendingTarget = target;
     }
     // An exception goes to the first catch clause around the faulting instruction that takes its type; leave
     // (exception null) empties the stack and goes on at target.
     private void DispatchHandlers(Exception exception, uint target) {
         this.stack.Clear();
         if (exception == null) {
-            this.SetPendingUInt(target);
+            this.SetPendingTarget(target);
             return;
         }
         foreach (RangeInfo clause in this.clauses) {
             if ((clause.Kind() == 0) && (clause.TryStart() <= this.currentOffset) && (this.currentOffset < clause.TryEnd())
                         && this.ResolveType(clause.CatchType(), true).IsInstanceOfType(exception)) {
-                this.StoreValue(ValueFactory.Create(exception, exception.GetType()));
-                this.SetPendingUInt(clause.HandlerStart());
+                this.PushValue(ValueFactory.Create(exception, exception.GetType()));
+                this.SetPendingTarget(clause.HandlerStart());
                 return;
             }
         }
@@ -241,19 +241,19 @@ internal sealed partial class MethodInterpreter {
     private void ExecuteAdd(ValueDescriptor operand) {
         ValueDescriptor right = this.PopOperand();
         ValueDescriptor left = this.PopOperand();
-        this.StoreValue(this.AddValues(left, right, false, false));
+        this.PushValue(this.AddValues(left, right, false, false));
     }
     private void ExecuteSubtract(ValueDescriptor operand) {
         ValueDescriptor right = this.PopOperand();
         ValueDescriptor left = this.PopOperand();
-        this.StoreValue(this.SubtractValues(left, right, false, false));
+        this.PushValue(this.SubtractValues(left, right, false, false));
     }
     private void ExecuteCompareLess(ValueDescriptor operand) {
         ValueDescriptor right = this.PopOperand();
         ValueDescriptor left = this.PopOperand();
         IntegerValue result = new IntegerValue();
         result.SetValue((MethodInterpreter.IsLessThan(left, right) ? 1 : 0));
-        this.StoreValue(result);
+        this.PushValue(result);
     }
     private void ExecuteConvertByte(ValueDescriptor operand) {
         this.ConvertToByte(false);
@@ -275,7 +275,7 @@ internal sealed partial class MethodInterpreter {
         }
     }
     private void ExecuteReturn(ValueDescriptor operand) {
-        this.isAborted = true;
+        this.hasReturned = true;
     }
     private static bool IsGreaterThan(ValueDescriptor left, ValueDescriptor right) {
         return MethodInterpreter.IsLessThan(right, left);
@@ -360,7 +360,7 @@ internal sealed partial class MethodInterpreter {
         if (checkOverflow && (type != typeof(double)) && (ValueDescriptor.ToDouble(converted) != Math.Truncate(ValueDescriptor.ToDouble(value)))) {
             throw new OverflowException();
         }
-        this.StoreValue(converted);
+        this.PushValue(converted);
     }
     private void ConvertToInt32(bool checkOverflow) {
         this.ConvertToType(typeof(int), checkOverflow);
@@ -377,7 +377,7 @@ internal sealed partial class MethodInterpreter {
     private void LoadArrayElement(Type type) {
         int index = (int)ValueDescriptor.ToInt64(this.PopOperand());
         Array array = (Array)this.PopOperand().ToObject();
-        this.StoreValue(ValueFactory.Create(array.GetValue(index), type));
+        this.PushValue(ValueFactory.Create(array.GetValue(index), type));
     }
     private void ExecuteStoreArrayElement(Type type) {
         ValueDescriptor value = this.PopOperand();
@@ -424,15 +424,15 @@ internal sealed partial class MethodInterpreter {
         return this.module.ResolveType(memberToken.GetToken());
     }
     private FieldInfo ResolveField(int token) {
-        lock (fieldInfoCache) {
+        lock (memberCache) {
             object cached;
-            if (fieldInfoCache.TryGetValue(token, out cached)) {
+            if (memberCache.TryGetValue(token, out cached)) {
                 return (FieldInfo)cached;
             }
             bool cacheable = true;
             FieldInfo field = this.ResolveFieldToken(token, this.ReadMemberToken(token), ref cacheable);
             if (cacheable) {
-                fieldInfoCache.Add(token, field);
+                memberCache.Add(token, field);
             }
             return field;
         }

@@ -27,12 +27,12 @@ internal sealed partial class MethodInterpreter {
         }
         MethodBaseValue value = new MethodBaseValue();
         value.MethodBase(target);
-        this.StoreValue(value);
+        this.PushValue(value);
     }
     private void ExecuteShiftRight(ValueDescriptor operand) {
         ValueDescriptor right = this.PopOperand();
         ValueDescriptor left = this.PopOperand();
-        this.StoreValue(this.ShiftValues(left, right, false));
+        this.PushValue(this.ShiftValues(left, right, false));
     }
     private void StoreIndirect() {
         ValueDescriptor value = this.PopOperand();
@@ -84,7 +84,7 @@ internal sealed partial class MethodInterpreter {
         ValueDescriptor left = this.PopOperand();
         IntegerValue result = new IntegerValue();
         result.SetValue((MethodInterpreter.IsLessThanUnsigned(left, right) ? 1 : 0));
-        this.StoreValue(result);
+        this.PushValue(result);
     }
     private void ExecuteWithHandlers() {
         try {
@@ -99,14 +99,14 @@ internal sealed partial class MethodInterpreter {
         ValueDescriptor right = this.PopOperand();
         if (IsGreaterThan(this.PopOperand(), right)) {
             uint target = ((UInt32Value)operand).GetValue();
-            this.SetPendingUInt(target);
+            this.SetPendingTarget(target);
         }
     }
     private void ExecuteBranchIfLessUnsigned(ValueDescriptor operand) {
         ValueDescriptor right = this.PopOperand();
         if (MethodInterpreter.IsLessThanUnsigned(this.PopOperand(), right)) {
             uint target = ((UInt32Value)operand).GetValue();
-            this.SetPendingUInt(target);
+            this.SetPendingTarget(target);
         }
     }
     private void ExecuteStoreLocalShort(ValueDescriptor operand) {
@@ -232,7 +232,7 @@ internal sealed partial class MethodInterpreter {
     }
     private void ExecuteNot(ValueDescriptor operand) {
         ValueDescriptor value = this.PopOperand();
-        this.StoreValue(this.BitwiseNot(value));
+        this.PushValue(this.BitwiseNot(value));
     }
     private void ExecuteConvertDouble(ValueDescriptor operand) {
         this.ConvertToType(typeof(double));
@@ -242,11 +242,11 @@ internal sealed partial class MethodInterpreter {
         Type type = this.ResolveType(token, true);
         ValueDescriptor value = this.PopOperand();
         if (this.IsInstanceCompatible(value, type)) {
-            this.StoreValue(value);
+            this.PushValue(value);
             return;
         }
         else {
-            this.StoreValue(new ObjectValue());
+            this.PushValue(new ObjectValue());
             return;
         }
     }
@@ -360,7 +360,7 @@ internal sealed partial class MethodInterpreter {
             if (methodInfo != null) {
                 Type returnType = methodInfo.ReturnType;
                 if (returnType != voidType) {
-                    this.StoreValue(ValueFactory.Create(result, returnType));
+                    this.PushValue(ValueFactory.Create(result, returnType));
                 }
             }
         }
@@ -370,17 +370,17 @@ internal sealed partial class MethodInterpreter {
     }
     [DebuggerNonUserCode()]
     private MethodBase ResolveMethodReference(int token, MemberToken memberToken) {
-        lock (fieldInfoCache) {
+        lock (memberCache) {
             bool cacheable = true;
             object cached;
             if ((cacheable == true) 
-                        && fieldInfoCache.TryGetValue(token, out cached)) {
+                        && memberCache.TryGetValue(token, out cached)) {
                 return ((MethodBase)(cached));
             }
             if (memberToken.GetKind() == 0) {
                 MethodBase resolved = this.module.ResolveMethod(memberToken.GetToken());
                 if ((cacheable == true)) {
-                    fieldInfoCache.Add(token, resolved);
+                    memberCache.Add(token, resolved);
                 }
                 return resolved;
             }
@@ -404,7 +404,7 @@ internal sealed partial class MethodInterpreter {
                         throw new Exception();
                     }
                     if ((cacheable == true)) {
-                        fieldInfoCache.Add(token, constructor);
+                        memberCache.Add(token, constructor);
                     }
                     return constructor;
                 }
@@ -443,7 +443,7 @@ internal sealed partial class MethodInterpreter {
                     throw new Exception(string.Format(StringResolver.Lookup(233187172), declaringType.Name, record.Name()));
                 }
                 if ((cacheable == true)) {
-                    fieldInfoCache.Add(token, found);
+                    memberCache.Add(token, found);
                 }
                 return found;
             }
@@ -491,7 +491,7 @@ internal sealed partial class MethodInterpreter {
         }
         IntegerValue result = new IntegerValue();
         result.SetValue(((int)(converted)));
-        this.StoreValue(result);
+        this.PushValue(result);
     }
     private static RangeInfo ReadRange(BinaryDataReader reader) {
         RangeInfo range = new RangeInfo();
@@ -546,7 +546,7 @@ internal sealed partial class MethodInterpreter {
         }
         DoubleValue result = new DoubleValue();
         result.SetValue(converted);
-        this.StoreValue(result);
+        this.PushValue(result);
     }
     private void ExecuteBranchIfTrue(ValueDescriptor operand) {
         ValueDescriptor value = this.PopOperand();
@@ -576,13 +576,13 @@ internal sealed partial class MethodInterpreter {
         }
         if (condition) {
             uint target = ((UInt32Value)operand).GetValue();
-            this.SetPendingUInt(target);
+            this.SetPendingTarget(target);
         }
     }
     private void ExecuteLoadConstant8(ValueDescriptor operand) {
         IntegerValue value = new IntegerValue();
         value.SetValue(8);
-        this.StoreValue(value);
+        this.PushValue(value);
     }
     private void ExecuteUnsupported(ValueDescriptor operand) {
         throw new NotSupportedException(StringResolver.Lookup(233186628));
@@ -590,7 +590,7 @@ internal sealed partial class MethodInterpreter {
     private void ExecuteLoadConstant0(ValueDescriptor operand) {
         IntegerValue value = new IntegerValue();
         value.SetValue(0);
-        this.StoreValue(value);
+        this.PushValue(value);
     }
     private void ExecuteLoadElementByte(ValueDescriptor operand) {
         this.LoadArrayElement(typeof(byte));
@@ -599,7 +599,7 @@ internal sealed partial class MethodInterpreter {
         Debugger.Break();
     }
     private void ExecuteLoadLocal3(ValueDescriptor operand) {
-        this.StoreValue(this.localValues[3].Clone());
+        this.PushValue(this.localValues[3].Clone());
     }
     private void ExecuteStoreElementFloat(ValueDescriptor operand) {
         this.ExecuteStoreArrayElement(typeof(float));
@@ -608,23 +608,23 @@ internal sealed partial class MethodInterpreter {
         Int64Value index = ((Int64Value)(operand));
         ByteArrayValue reference = new ByteArrayValue();
         reference.SetIndex(((int)(index.GetValue())));
-        this.StoreValue(reference);
+        this.PushValue(reference);
     }
     private void ExecuteLoadLocalAddressShort(ValueDescriptor operand) {
         ByteValue index = ((ByteValue)(operand));
         ByteArrayValue reference = new ByteArrayValue();
         reference.SetIndex(((int)(index.Value())));
-        this.StoreValue(reference);
+        this.PushValue(reference);
     }
     private void ExecuteInstructions() {
         long offset = this.codeReader.GetSource().GetOffset();
-        while (!this.isAborted) {
-            if (this.lastOffset.HasValue) {
-                this.codeReader.GetSource().SetOffset(((long)(this.lastOffset.Value)));
-                this.lastOffset = null;
+        while (!this.hasReturned) {
+            if (this.pendingTarget.HasValue) {
+                this.codeReader.GetSource().SetOffset(((long)(this.pendingTarget.Value)));
+                this.pendingTarget = null;
             }
-            this.RunWithExceptionHandling();
-            if (this.codeReader.GetSource().GetLimit() >= offset && !this.lastOffset.HasValue) {
+            this.RunToNextJump();
+            if (this.codeReader.GetSource().GetLimit() >= offset && !this.pendingTarget.HasValue) {
                 break;
             }
         }
@@ -651,7 +651,7 @@ internal sealed partial class MethodInterpreter {
         }
         IntegerValue result = new IntegerValue();
         result.SetValue(((int)(converted)));
-        this.StoreValue(result);
+        this.PushValue(result);
     }
     private void ConvertToInt64Value(bool checkOverflow) {
         ValueDescriptor value = this.PopOperand();
@@ -695,19 +695,19 @@ internal sealed partial class MethodInterpreter {
         }
         LongValue result = new LongValue();
         result.Value(converted);
-        this.StoreValue(result);
+        this.PushValue(result);
     }
     private void ExecuteDivideUnsigned(ValueDescriptor operand) {
         ValueDescriptor right = this.PopOperand();
         ValueDescriptor left = this.PopOperand();
-        this.StoreValue(this.ExecuteDivide(left, right, true));
+        this.PushValue(this.ExecuteDivide(left, right, true));
     }
     private void ExecuteSizeOf(ValueDescriptor operand) {
         int token = ((IntegerValue)operand).GetValue();
         Type type = this.ResolveType(token, true);
         IntegerValue size = new IntegerValue();
         size.SetValue(Marshal.SizeOf(type));
-        this.StoreValue(size);
+        this.PushValue(size);
     }
     private void ExecuteConvertInt32Overflow(ValueDescriptor operand) {
         this.ConvertToInt32(true);
@@ -715,7 +715,7 @@ internal sealed partial class MethodInterpreter {
     private void ExecuteOr(ValueDescriptor operand) {
         ValueDescriptor right = this.PopOperand();
         ValueDescriptor left = this.PopOperand();
-        this.StoreValue(this.BitwiseOrValues(left, right));
+        this.PushValue(this.BitwiseOrValues(left, right));
     }
     private void ExecuteStoreLocal2(ValueDescriptor operand) {
         this.StoreLocal(2);
@@ -861,7 +861,7 @@ internal sealed partial class MethodInterpreter {
         }
     }
     private void ExecuteLoadArgument2(ValueDescriptor operand) {
-        this.StoreValue(this.argumentValues[2].Clone());
+        this.PushValue(this.argumentValues[2].Clone());
     }
     private void ExecuteNop(ValueDescriptor operand) {
     }
@@ -922,7 +922,7 @@ internal sealed partial class MethodInterpreter {
     private void ExecuteLoadStaticField(ValueDescriptor operand) {
         int token = ((IntegerValue)operand).GetValue();
         FieldInfo field = this.ResolveField(token);
-        this.StoreValue(ValueFactory.Create(field.GetValue(null), field.FieldType));
+        this.PushValue(ValueFactory.Create(field.GetValue(null), field.FieldType));
     }
     private void ExecuteStoreIndirect(ValueDescriptor operand) {
         this.StoreIndirect();
