@@ -39,15 +39,15 @@ internal sealed partial class MethodInterpreter {
         { OpCodes.Not, (m, o) => m.ExecuteNot(o) },
         { OpCodes.Clt, (m, o) => m.ExecuteCompareLess(o) },
         { OpCodes.Clt_Un, (m, o) => m.ExecuteCompareLessUnsigned(o) },
-        { OpCodes.Conv_I1, (m, o) => m.ExecutePushSByte(o) },
-        { OpCodes.Conv_Ovf_I1, (m, o) => m.ExecuteConvertSByte(o) },
+        { OpCodes.Conv_I1, (m, o) => m.ExecuteConvertSByte(o) },
+        { OpCodes.Conv_Ovf_I1, (m, o) => m.ExecuteConvertSByteOverflow(o) },
         { OpCodes.Conv_U1, (m, o) => m.ExecuteConvertByte(o) },
         { OpCodes.Conv_Ovf_I2_Un, (m, o) => m.ExecuteConvertInt16OverflowUnsigned(o) },
         { OpCodes.Conv_I4, (m, o) => m.ExecuteConvertInt32(o) },
         { OpCodes.Conv_Ovf_I4, (m, o) => m.ExecuteConvertInt32Overflow(o) },
         { OpCodes.Conv_Ovf_I8, (m, o) => m.ExecuteConvertInt64Overflow(o) },
         { OpCodes.Conv_I, (m, o) => m.ExecuteConvertIntPtr(o) },
-        { OpCodes.Conv_Ovf_U, (m, o) => m.ExecuteConvertNativeIntOverflow(o) },
+        { OpCodes.Conv_Ovf_U, (m, o) => m.ExecuteConvertUIntPtrOverflow(o) },
         { OpCodes.Conv_R8, (m, o) => m.ExecuteConvertDouble(o) },
         { OpCodes.Conv_R_Un, (m, o) => m.ExecuteConvertUnsignedToDouble(o) },
         { OpCodes.Ldelem_U1, (m, o) => m.ExecuteLoadElementByte(o) },
@@ -283,7 +283,7 @@ internal sealed partial class MethodInterpreter {
     private static bool IsWide(ValueDescriptor value) {
         return (value.GetTypeCode() == 23) || ((value.GetTypeCode() == 16) && (Marshal.SizeOf(Enum.GetUnderlyingType(value.ToObject().GetType())) == 8));
     }
-    private ValueDescriptor Add(ValueDescriptor left, ValueDescriptor right, bool checkOverflow, bool unsigned) {
+    private ValueDescriptor AddInt64(ValueDescriptor left, ValueDescriptor right, bool checkOverflow, bool unsigned) {
         long first = ValueDescriptor.ToInt64(left);
         long second = ValueDescriptor.ToInt64(right);
         LongValue result = new LongValue();
@@ -298,7 +298,7 @@ internal sealed partial class MethodInterpreter {
         }
         return result;
     }
-    private ValueDescriptor SubtractNumbers(ValueDescriptor left, ValueDescriptor right, bool checkOverflow, bool unsigned) {
+    private ValueDescriptor SubtractInt64(ValueDescriptor left, ValueDescriptor right, bool checkOverflow, bool unsigned) {
         long first = ValueDescriptor.ToInt64(left);
         long second = ValueDescriptor.ToInt64(right);
         LongValue result = new LongValue();
@@ -336,7 +336,7 @@ internal sealed partial class MethodInterpreter {
         result.SetValue((int)value);
         return result;
     }
-    private ValueDescriptor ExecuteDivide(ValueDescriptor left, ValueDescriptor right, bool unsigned) {
+    private ValueDescriptor DivideValues(ValueDescriptor left, ValueDescriptor right, bool unsigned) {
         if (left.GetTypeCode() == 1) {
             DoubleValue quotient = new DoubleValue();
             quotient.SetValue(ValueDescriptor.ToDouble(left) / ValueDescriptor.ToDouble(right));
@@ -368,10 +368,10 @@ internal sealed partial class MethodInterpreter {
     private void ConvertToIntPtr(bool checkOverflow) {
         this.ConvertToType(typeof(IntPtr), checkOverflow);
     }
-    private void ConvertToNativeIntChecked(bool checkOverflow) {
+    private void ConvertToUIntPtr(bool checkOverflow) {
         this.ConvertToType(typeof(UIntPtr), checkOverflow);
     }
-    private void PushSByteValue(bool checkOverflow) {
+    private void ConvertToSByte(bool checkOverflow) {
         this.ConvertToType(typeof(sbyte), checkOverflow);
     }
     private void LoadArrayElement(Type type) {
@@ -379,7 +379,7 @@ internal sealed partial class MethodInterpreter {
         Array array = (Array)this.PopOperand().ToObject();
         this.PushValue(ValueFactory.Create(array.GetValue(index), type));
     }
-    private void ExecuteStoreArrayElement(Type type) {
+    private void StoreArrayElement(Type type) {
         ValueDescriptor value = this.PopOperand();
         int index = (int)ValueDescriptor.ToInt64(this.PopOperand());
         Array array = (Array)this.PopOperand().ToObject();

@@ -166,7 +166,7 @@ internal sealed partial class MethodInterpreter {
             else if (right.GetTypeCode() == 23) {
                 LongValue widened = new LongValue();
                 widened.Value(((long)(((IntegerValue)left).GetValue())));
-                return this.Add(widened, right, checkOverflow, unsigned);
+                return this.AddInt64(widened, right, checkOverflow, unsigned);
             }
             else if (right.GetTypeCode() == 16) {
                 Type underlying = Enum.GetUnderlyingType(right.ToObject().GetType());
@@ -175,7 +175,7 @@ internal sealed partial class MethodInterpreter {
                     widened.Value(((long)(((IntegerValue)left).GetValue())));
                     LongValue enumValue = new LongValue();
                     enumValue.Value(System.Convert.ToInt64(right.ToObject()));
-                    return this.Add(widened, enumValue, checkOverflow, unsigned);
+                    return this.AddInt64(widened, enumValue, checkOverflow, unsigned);
                 }
                 ValueDescriptor first = left;
                 IntegerValue enumInteger = new IntegerValue();
@@ -185,13 +185,13 @@ internal sealed partial class MethodInterpreter {
         }
         if (left.GetTypeCode() == 23) {
             if (right.GetTypeCode() == 23) {
-                return this.Add(left, right, checkOverflow, unsigned);
+                return this.AddInt64(left, right, checkOverflow, unsigned);
             }
             else if (right.GetTypeCode() == 17) {
                 ValueDescriptor first = left;
                 LongValue widened = new LongValue();
                 widened.Value(((long)(((IntegerValue)right).GetValue())));
-                return this.Add(first, widened, checkOverflow, unsigned);
+                return this.AddInt64(first, widened, checkOverflow, unsigned);
             }
             else if (right.GetTypeCode() == 16) {
                 Type underlying = Enum.GetUnderlyingType(right.ToObject().GetType());
@@ -199,12 +199,12 @@ internal sealed partial class MethodInterpreter {
                     ValueDescriptor first = left;
                     LongValue enumValue = new LongValue();
                     enumValue.Value(System.Convert.ToInt64(right.ToObject()));
-                    return this.Add(first, enumValue, checkOverflow, unsigned);
+                    return this.AddInt64(first, enumValue, checkOverflow, unsigned);
                 }
                 ValueDescriptor firstValue = left;
                 IntegerValue enumInteger = new IntegerValue();
                 enumInteger.SetValue(System.Convert.ToInt32(right.ToObject()));
-                return this.Add(firstValue, enumInteger, checkOverflow, unsigned);
+                return this.AddInt64(firstValue, enumInteger, checkOverflow, unsigned);
             }
         }
         if (((left.GetTypeCode() == 1) && (right.GetTypeCode() == 1))) {
@@ -227,8 +227,8 @@ internal sealed partial class MethodInterpreter {
             throw new InvalidOperationException();
         }
     }
-    private void ExecuteConvertNativeIntOverflow(ValueDescriptor operand) {
-        this.ConvertToNativeIntChecked(true);
+    private void ExecuteConvertUIntPtrOverflow(ValueDescriptor operand) {
+        this.ConvertToUIntPtr(true);
     }
     private void ExecuteNot(ValueDescriptor operand) {
         ValueDescriptor value = this.PopOperand();
@@ -602,7 +602,7 @@ internal sealed partial class MethodInterpreter {
         this.PushValue(this.localValues[3].Clone());
     }
     private void ExecuteStoreElementFloat(ValueDescriptor operand) {
-        this.ExecuteStoreArrayElement(typeof(float));
+        this.StoreArrayElement(typeof(float));
     }
     private void ExecuteLoadLocalAddress(ValueDescriptor operand) {
         Int64Value index = ((Int64Value)(operand));
@@ -700,7 +700,7 @@ internal sealed partial class MethodInterpreter {
     private void ExecuteDivideUnsigned(ValueDescriptor operand) {
         ValueDescriptor right = this.PopOperand();
         ValueDescriptor left = this.PopOperand();
-        this.PushValue(this.ExecuteDivide(left, right, true));
+        this.PushValue(this.DivideValues(left, right, true));
     }
     private void ExecuteSizeOf(ValueDescriptor operand) {
         int token = ((IntegerValue)operand).GetValue();
@@ -761,8 +761,8 @@ internal sealed partial class MethodInterpreter {
         this.CheckSecurityTransparency(method);
         return method;
     }
-    private void ExecutePushSByte(ValueDescriptor operand) {
-        this.PushSByteValue(false);
+    private void ExecuteConvertSByte(ValueDescriptor operand) {
+        this.ConvertToSByte(false);
     }
     private ValueDescriptor SubtractValues(ValueDescriptor left, ValueDescriptor right, bool checkOverflow, bool unsigned) {
         if (left.GetTypeCode() == 17) {
@@ -799,7 +799,7 @@ internal sealed partial class MethodInterpreter {
             else if (right.GetTypeCode() == 23) {
                 LongValue widened = new LongValue();
                 widened.Value(((long)(((IntegerValue)left).GetValue())));
-                return this.SubtractNumbers(widened, right, checkOverflow, unsigned);
+                return this.SubtractInt64(widened, right, checkOverflow, unsigned);
             }
             else if (right.GetTypeCode() == 16) {
                 Type underlying = Enum.GetUnderlyingType(right.ToObject().GetType());
@@ -808,7 +808,7 @@ internal sealed partial class MethodInterpreter {
                     widened.Value(((long)(((IntegerValue)left).GetValue())));
                     LongValue enumValue = new LongValue();
                     enumValue.Value(System.Convert.ToInt64(right.ToObject()));
-                    return this.SubtractNumbers(widened, enumValue, checkOverflow, unsigned);
+                    return this.SubtractInt64(widened, enumValue, checkOverflow, unsigned);
                 }
                 ValueDescriptor first = left;
                 IntegerValue enumInteger = new IntegerValue();
@@ -818,13 +818,13 @@ internal sealed partial class MethodInterpreter {
         }
         if (left.GetTypeCode() == 23) {
             if (right.GetTypeCode() == 23) {
-                return this.SubtractNumbers(left, right, checkOverflow, unsigned);
+                return this.SubtractInt64(left, right, checkOverflow, unsigned);
             }
             else if (right.GetTypeCode() == 17) {
                 ValueDescriptor first = left;
                 LongValue widened = new LongValue();
                 widened.Value(((long)(((IntegerValue)right).GetValue())));
-                return this.SubtractNumbers(first, widened, checkOverflow, unsigned);
+                return this.SubtractInt64(first, widened, checkOverflow, unsigned);
             }
             else if (right.GetTypeCode() == 16) {
                 Type underlying = Enum.GetUnderlyingType(right.ToObject().GetType());
@@ -832,12 +832,12 @@ internal sealed partial class MethodInterpreter {
                     ValueDescriptor first = left;
                     LongValue enumValue = new LongValue();
                     enumValue.Value(System.Convert.ToInt64(right.ToObject()));
-                    return this.SubtractNumbers(first, enumValue, checkOverflow, unsigned);
+                    return this.SubtractInt64(first, enumValue, checkOverflow, unsigned);
                 }
                 ValueDescriptor firstValue = left;
                 IntegerValue enumInteger = new IntegerValue();
                 enumInteger.SetValue(System.Convert.ToInt32(right.ToObject()));
-                return this.SubtractNumbers(firstValue, enumInteger, checkOverflow, unsigned);
+                return this.SubtractInt64(firstValue, enumInteger, checkOverflow, unsigned);
             }
         }
         if (((left.GetTypeCode() == 1) && (right.GetTypeCode() == 1))) {
@@ -927,7 +927,7 @@ internal sealed partial class MethodInterpreter {
     private void ExecuteStoreIndirect(ValueDescriptor operand) {
         this.StoreIndirect();
     }
-    private void ExecuteConvertSByte(ValueDescriptor operand) {
+    private void ExecuteConvertSByteOverflow(ValueDescriptor operand) {
         this.ConvertToType(typeof(sbyte));
     }
     private void ExecuteConvertInt32(ValueDescriptor operand) {
