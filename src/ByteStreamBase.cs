@@ -12,8 +12,7 @@ internal class ByteStreamBase {
         return this.stream.CanRead;
     }
 
-    // Whether the position can be moved.
-    public bool CanRead() {
+    public bool CanSeek() {
         return this.stream.CanSeek;
     }
 
@@ -29,8 +28,8 @@ internal class ByteStreamBase {
         return this.stream.Length;
     }
 
-    public long ReadAt(long offset, int origin) {
-        return this.stream.Seek(offset, (SeekOrigin)origin);
+    public long Seek(long offset, SeekOrigin origin) {
+        return this.stream.Seek(offset, origin);
     }
 
     public int ReadByte() {

@@ -70,7 +70,7 @@ internal sealed class BinaryDataReader : global::System.IDisposable {
 
     public int PeekCharCode() {
         this.EnsureNotClosed();
-        if ((this.stream.CanRead() == false)) {
+        if ((this.stream.CanSeek() == false)) {
             return -1;
         }
         long origPos = this.stream.GetOffset();
@@ -239,7 +239,7 @@ internal sealed class BinaryDataReader : global::System.IDisposable {
         int charsRead = 0;
         int byteCount = 0;
         long charPos = 0;
-        if (this.stream.CanRead()) {
+        if (this.stream.CanSeek()) {
             charPos = this.stream.GetOffset();
         }
         if ((this.charBytes == null)) {
@@ -269,8 +269,8 @@ internal sealed class BinaryDataReader : global::System.IDisposable {
                 charsRead = this.decoder.GetChars(this.charBytes, 0, byteCount, this.singleChar, 0);
             }
             catch {
-                if (this.stream.CanRead()) {
-                    this.stream.ReadAt((charPos - this.stream.GetOffset()), 1);
+                if (this.stream.CanSeek()) {
+                    this.stream.Seek((charPos - this.stream.GetOffset()), global::System.IO.SeekOrigin.Current);
                 }
                 throw;
             }
