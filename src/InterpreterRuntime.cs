@@ -532,13 +532,13 @@ internal sealed class ArrayValue2 : ValueDescriptor {
         return result;
     }
 
-    public override int GetQualifier() {
+    public override int GetTypeCode() {
         return 6;
     }
 
     public override ValueDescriptor Copy(ValueDescriptor source) {
         this.ValueType(source.ValueType());
-        switch (source.GetQualifier()) {
+        switch (source.GetTypeCode()) {
                 case 6:
                     this.SetArray(((ArrayValue2)(source)).GetArray());
                     break;
@@ -616,14 +616,14 @@ internal sealed class EnumValue : ValueDescriptor {
         this.SetEnum(((global::System.Enum)(global::System.Enum.Parse(this.GetEnum().GetType(), value.ToString()))));
     }
 
-    public override int GetQualifier() {
+    public override int GetTypeCode() {
         return 16;
     }
 
     public override ValueDescriptor Copy(ValueDescriptor source) {
         this.ValueType(source.ValueType());
-        int qualifier = source.GetQualifier();
-        switch (qualifier) {
+        int typeCode = source.GetTypeCode();
+        switch (typeCode) {
                 case 16:
                     global::System.Type enumType = this.enumValue.GetType();
                     global::System.Enum temp = ((EnumValue)(source)).GetEnum();
@@ -872,13 +872,13 @@ internal sealed class SByteValue : ValueDescriptor {
         return result;
     }
 
-    public override int GetQualifier() {
+    public override int GetTypeCode() {
         return 3;
     }
 
     public override ValueDescriptor Copy(ValueDescriptor source) {
         this.ValueType(source.ValueType());
-        switch (source.GetQualifier()) {
+        switch (source.GetTypeCode()) {
                 case 18:
                     this.SetSByte(global::System.Convert.ToSByte(((BooleanValue)(source)).Value()));
                     break;
@@ -1022,14 +1022,14 @@ internal sealed class FieldReference : OpaqueValue {
         this.parent = value;
     }
 
-    public override int GetQualifier() {
+    public override int GetTypeCode() {
         return 15;
     }
 
     public override ValueDescriptor Copy(ValueDescriptor source) {
         this.ValueType(source.ValueType());
-        int qualifier = source.GetQualifier();
-        if ((qualifier == 15)) {
+        int typeCode = source.GetTypeCode();
+        if ((typeCode == 15)) {
             FieldReference other = ((FieldReference)(source));
             this.SetInstance(other.GetInstance());
             this.SetField(other.GetField());

@@ -1,6 +1,6 @@
 using System;
 
-// A value the interpreter holds: its kind (GetQualifier), its value and the type it was declared with.
+// A value the interpreter holds: its kind (GetTypeCode), its value and the type it was declared with.
 internal abstract class ValueDescriptor {
     private Type valueType;
 
@@ -8,15 +8,11 @@ internal abstract class ValueDescriptor {
 
     public abstract void SetValue(object value);
 
-    public abstract int GetQualifier();
+    public abstract int GetTypeCode();
 
     public abstract ValueDescriptor Copy(ValueDescriptor source);
 
     public abstract ValueDescriptor Clone();
-
-    public int GetTypeCode() {
-        return this.GetQualifier();
-    }
 
     public Type ValueType() {
         return this.valueType;
@@ -43,7 +39,7 @@ internal abstract class ValueDescriptor {
     }
 
     internal static long ToInt64(ValueDescriptor source) {
-        switch (source.GetQualifier()) {
+        switch (source.GetTypeCode()) {
             case 0:
                 return (long)(((FloatValue)source).Value());
             case 1:
@@ -79,7 +75,7 @@ internal abstract class ValueDescriptor {
     }
 
     internal static double ToDouble(ValueDescriptor source) {
-        switch (source.GetQualifier()) {
+        switch (source.GetTypeCode()) {
             case 0:
                 return ((FloatValue)source).Value();
             case 1:
@@ -130,7 +126,7 @@ internal sealed class IntegerValue : ValueBase<int> {
         this.value = value;
     }
 
-    public override int GetQualifier() {
+    public override int GetTypeCode() {
         return 17;
     }
 
@@ -148,7 +144,7 @@ internal sealed class LongValue : ValueBase<long> {
         this.value = value;
     }
 
-    public override int GetQualifier() {
+    public override int GetTypeCode() {
         return 23;
     }
 
@@ -166,7 +162,7 @@ internal sealed class DoubleValue : ValueBase<double> {
         this.value = value;
     }
 
-    public override int GetQualifier() {
+    public override int GetTypeCode() {
         return 1;
     }
 
@@ -180,7 +176,7 @@ internal sealed class FloatValue : ValueBase<float> {
         return this.value;
     }
 
-    public override int GetQualifier() {
+    public override int GetTypeCode() {
         return 0;
     }
 
@@ -194,7 +190,7 @@ internal sealed class UInt32Value : ValueBase<uint> {
         return this.value;
     }
 
-    public override int GetQualifier() {
+    public override int GetTypeCode() {
         return 5;
     }
 
@@ -209,7 +205,7 @@ internal sealed class Int64Value : ValueBase<ushort> {
         return this.value;
     }
 
-    public override int GetQualifier() {
+    public override int GetTypeCode() {
         return 7;
     }
 
@@ -223,7 +219,7 @@ internal sealed class UnsignedLongValue : ValueBase<ulong> {
         return this.value;
     }
 
-    public override int GetQualifier() {
+    public override int GetTypeCode() {
         return 13;
     }
 
@@ -237,7 +233,7 @@ internal sealed class ByteValue : ValueBase<byte> {
         return this.value;
     }
 
-    public override int GetQualifier() {
+    public override int GetTypeCode() {
         return 20;
     }
 
@@ -252,7 +248,7 @@ internal sealed class ByteValue2 : ValueBase<short> {
         return this.value;
     }
 
-    public override int GetQualifier() {
+    public override int GetTypeCode() {
         return 22;
     }
 
@@ -266,7 +262,7 @@ internal sealed class BooleanValue : ValueBase<bool> {
         return this.value;
     }
 
-    public override int GetQualifier() {
+    public override int GetTypeCode() {
         return 18;
     }
 
@@ -280,7 +276,7 @@ internal sealed class IntPtrValue : ValueBase<IntPtr> {
         return this.value;
     }
 
-    public override int GetQualifier() {
+    public override int GetTypeCode() {
         return 21;
     }
 
@@ -294,7 +290,7 @@ internal sealed class NativeIntValue : ValueBase<UIntPtr> {
         return this.value;
     }
 
-    public override int GetQualifier() {
+    public override int GetTypeCode() {
         return 9;
     }
 
@@ -312,7 +308,7 @@ internal sealed class ObjectValue : ValueBase<object> {
         this.value = value;
     }
 
-    public override int GetQualifier() {
+    public override int GetTypeCode() {
         return 14;
     }
 
@@ -326,7 +322,7 @@ internal sealed class MethodBaseValue : ValueBase<System.Reflection.MethodBase> 
         this.value = method;
     }
 
-    public override int GetQualifier() {
+    public override int GetTypeCode() {
         return 2;
     }
 
@@ -358,7 +354,7 @@ internal sealed class ByteArrayValue : OpaqueValue {
         this.index = index;
     }
 
-    public override int GetQualifier() {
+    public override int GetTypeCode() {
         return 4;
     }
 
