@@ -44,25 +44,22 @@ internal sealed partial class MethodInterpreter {
         switch (left.GetTypeCode()) {
             case  17:
                 if (right.GetTypeCode() == 16) {
-                    ValueDescriptor first = left;
                     IntegerValue converted = new IntegerValue();
                     converted.SetValue(((int)(System.Convert.ToInt32(((EnumValue)right).GetEnum()))));
-                    return MethodInterpreter.IsLessThan(first, converted);
+                    return MethodInterpreter.IsLessThan(left, converted);
                 }
                 result = (((IntegerValue)left).GetValue() < ((IntegerValue)right).GetValue());
                 break;
             case  23:
                 if (right.GetTypeCode() == 16) {
-                    ValueDescriptor first = left;
                     LongValue converted = new LongValue();
                     converted.Value(System.Convert.ToInt64(((EnumValue)right).GetEnum()));
-                    return MethodInterpreter.IsLessThan(first, converted);
+                    return MethodInterpreter.IsLessThan(left, converted);
                 }
                 if (right.GetTypeCode() == 17) {
-                    ValueDescriptor first = left;
                     LongValue widened = new LongValue();
                     widened.Value(((long)(((IntegerValue)right).GetValue())));
-                    return MethodInterpreter.IsLessThan(first, widened);
+                    return MethodInterpreter.IsLessThan(left, widened);
                 }
                 result = (((LongValue)left).Value() < ((LongValue)right).Value());
                 break;
@@ -177,10 +174,9 @@ internal sealed partial class MethodInterpreter {
                     enumValue.Value(System.Convert.ToInt64(right.ToObject()));
                     return this.AddInt64(widened, enumValue, checkOverflow, unsigned);
                 }
-                ValueDescriptor first = left;
                 IntegerValue enumInteger = new IntegerValue();
                 enumInteger.SetValue(System.Convert.ToInt32(right.ToObject()));
-                return this.AddValues(first, enumInteger, checkOverflow, unsigned);
+                return this.AddValues(left, enumInteger, checkOverflow, unsigned);
             }
         }
         if (left.GetTypeCode() == 23) {
@@ -188,23 +184,20 @@ internal sealed partial class MethodInterpreter {
                 return this.AddInt64(left, right, checkOverflow, unsigned);
             }
             else if (right.GetTypeCode() == 17) {
-                ValueDescriptor first = left;
                 LongValue widened = new LongValue();
                 widened.Value(((long)(((IntegerValue)right).GetValue())));
-                return this.AddInt64(first, widened, checkOverflow, unsigned);
+                return this.AddInt64(left, widened, checkOverflow, unsigned);
             }
             else if (right.GetTypeCode() == 16) {
                 Type underlying = Enum.GetUnderlyingType(right.ToObject().GetType());
                 if (((underlying == typeof(long)) || (underlying == typeof(ulong)))) {
-                    ValueDescriptor first = left;
                     LongValue enumValue = new LongValue();
                     enumValue.Value(System.Convert.ToInt64(right.ToObject()));
-                    return this.AddInt64(first, enumValue, checkOverflow, unsigned);
+                    return this.AddInt64(left, enumValue, checkOverflow, unsigned);
                 }
-                ValueDescriptor firstValue = left;
                 IntegerValue enumInteger = new IntegerValue();
                 enumInteger.SetValue(System.Convert.ToInt32(right.ToObject()));
-                return this.AddInt64(firstValue, enumInteger, checkOverflow, unsigned);
+                return this.AddInt64(left, enumInteger, checkOverflow, unsigned);
             }
         }
         if (((left.GetTypeCode() == 1) && (right.GetTypeCode() == 1))) {
@@ -351,8 +344,7 @@ internal sealed partial class MethodInterpreter {
             finally {
                 for (position = 0; position < rawArguments.Length; position++) {
                     if ((byRefArgument = (rawArguments[position] as OpaqueValue)) != null) {
-                        object value = arguments[position];
-                        this.StoreMemberValue(byRefArgument, ValueFactory.Create(value, (Type)null));
+                        this.StoreMemberValue(byRefArgument, ValueFactory.Create(arguments[position], null));
                     }
                 }
             }
@@ -415,9 +407,8 @@ internal sealed partial class MethodInterpreter {
                 }
                 catch (AmbiguousMatchException) {
                     MethodInfo[] methods = declaringType.GetMethods(flags);
-                    MethodInfo[] candidates = methods;
-                    for (int candidateIndex = 0; (candidateIndex < candidates.Length); candidateIndex++) {
-                        MethodInfo candidate = candidates[candidateIndex];
+                    for (int candidateIndex = 0; (candidateIndex < methods.Length); candidateIndex++) {
+                        MethodInfo candidate = methods[candidateIndex];
                         if (((candidate.Name != record.Name()) 
                                     || (candidate.ReturnType != returnType))) {
                             continue;
@@ -507,7 +498,6 @@ internal sealed partial class MethodInterpreter {
         MemberToken memberToken = this.ReadMemberToken(callSite.GetToken());
         MemberRecord record = ((MemberRecord)(memberToken.GetRecord()));
         MethodBase method = this.ResolveMethodReference(callSite.GetToken(), memberToken);
-        ParameterInfo[] parameters = method.GetParameters();
         int flags = callSite.GetFlags();
         bool isVirtualCall = ((flags & 1073741824) != 0);
         flags = (flags & ~1073741824);
@@ -810,10 +800,9 @@ internal sealed partial class MethodInterpreter {
                     enumValue.Value(System.Convert.ToInt64(right.ToObject()));
                     return this.SubtractInt64(widened, enumValue, checkOverflow, unsigned);
                 }
-                ValueDescriptor first = left;
                 IntegerValue enumInteger = new IntegerValue();
                 enumInteger.SetValue(System.Convert.ToInt32(right.ToObject()));
-                return this.SubtractValues(first, enumInteger, checkOverflow, unsigned);
+                return this.SubtractValues(left, enumInteger, checkOverflow, unsigned);
             }
         }
         if (left.GetTypeCode() == 23) {
@@ -821,23 +810,20 @@ internal sealed partial class MethodInterpreter {
                 return this.SubtractInt64(left, right, checkOverflow, unsigned);
             }
             else if (right.GetTypeCode() == 17) {
-                ValueDescriptor first = left;
                 LongValue widened = new LongValue();
                 widened.Value(((long)(((IntegerValue)right).GetValue())));
-                return this.SubtractInt64(first, widened, checkOverflow, unsigned);
+                return this.SubtractInt64(left, widened, checkOverflow, unsigned);
             }
             else if (right.GetTypeCode() == 16) {
                 Type underlying = Enum.GetUnderlyingType(right.ToObject().GetType());
                 if (((underlying == typeof(long)) || (underlying == typeof(ulong)))) {
-                    ValueDescriptor first = left;
                     LongValue enumValue = new LongValue();
                     enumValue.Value(System.Convert.ToInt64(right.ToObject()));
-                    return this.SubtractInt64(first, enumValue, checkOverflow, unsigned);
+                    return this.SubtractInt64(left, enumValue, checkOverflow, unsigned);
                 }
-                ValueDescriptor firstValue = left;
                 IntegerValue enumInteger = new IntegerValue();
                 enumInteger.SetValue(System.Convert.ToInt32(right.ToObject()));
-                return this.SubtractInt64(firstValue, enumInteger, checkOverflow, unsigned);
+                return this.SubtractInt64(left, enumInteger, checkOverflow, unsigned);
             }
         }
         if (((left.GetTypeCode() == 1) && (right.GetTypeCode() == 1))) {
@@ -871,25 +857,22 @@ internal sealed partial class MethodInterpreter {
         switch (typeCode) {
             case  17:
                 if (right.GetTypeCode() == 16) {
-                    ValueDescriptor first = left;
                     IntegerValue converted = new IntegerValue();
                     converted.SetValue(((int)(System.Convert.ToInt32(((EnumValue)right).GetEnum()))));
-                    return MethodInterpreter.IsLessThanUnsigned(first, converted);
+                    return MethodInterpreter.IsLessThanUnsigned(left, converted);
                 }
                 result = (((uint)(((IntegerValue)left).GetValue())) < ((uint)(((IntegerValue)right).GetValue())));
                 break;
             case  23:
                 if (right.GetTypeCode() == 16) {
-                    ValueDescriptor first = left;
                     LongValue converted = new LongValue();
                     converted.Value(System.Convert.ToInt64(((EnumValue)right).GetEnum()));
-                    return MethodInterpreter.IsLessThanUnsigned(first, converted);
+                    return MethodInterpreter.IsLessThanUnsigned(left, converted);
                 }
                 if (right.GetTypeCode() == 17) {
-                    ValueDescriptor first = left;
                     LongValue widened = new LongValue();
                     widened.Value(((long)(((IntegerValue)right).GetValue())));
-                    return MethodInterpreter.IsLessThanUnsigned(first, widened);
+                    return MethodInterpreter.IsLessThanUnsigned(left, widened);
                 }
                 result = (((ulong)(((LongValue)left).Value())) < ((ulong)(((LongValue)right).Value())));
                 break;
