@@ -631,7 +631,7 @@ internal sealed class EnumValue : ValueDescriptor {
                         this.SetEnum(temp);
                     }
                     else {
-                        this.SetEnum(((global::System.Enum)(global::System.Enum.ToObject(enumType, ((object)(temp))))));
+                        this.SetEnum(((global::System.Enum)(global::System.Enum.ToObject(enumType, temp))));
                     }
                     break;
                 case 22:
@@ -822,7 +822,7 @@ internal sealed class SByteValue : ValueDescriptor {
     }
 
     public override object GetValue() {
-        return ((object)(this.GetSByte()));
+        return this.GetSByte();
     }
 
     public override void SetValue(object value) {
@@ -886,7 +886,7 @@ internal sealed class SByteValue : ValueDescriptor {
                     this.SetSByte(((SByteValue)(source)).GetSByte());
                     break;
                 case 16:
-                    this.SetSByte(global::System.Convert.ToSByte(((object)(((EnumValue)(source)).GetEnum()))));
+                    this.SetSByte(global::System.Convert.ToSByte(((EnumValue)(source)).GetEnum()));
                     break;
                 case 20:
                     this.SetSByte(unchecked(((sbyte)(((ByteValue)(source)).Value()))));
@@ -913,7 +913,7 @@ internal sealed class SByteValue : ValueDescriptor {
                     this.SetSByte(global::System.Convert.ToSByte(((ObjectValue)(source)).Value()));
                     break;
                 case 21:
-                    this.SetSByte(unchecked(((sbyte)(((int)(((global::System.IntPtr)(((IntPtrValue)(source)).Value()))))))));
+                    this.SetSByte(unchecked(((sbyte)(((int)(((IntPtrValue)(source)).Value()))))));
                     break;
                 case 0:
                     this.SetSByte(unchecked(((sbyte)(((FloatValue)(source)).Value()))));

@@ -45,7 +45,7 @@ internal sealed partial class MethodInterpreter {
             case  17:
                 if (right.GetTypeCode() == 16) {
                     IntegerValue converted = new IntegerValue();
-                    converted.SetValue(((int)(System.Convert.ToInt32(((EnumValue)right).GetEnum()))));
+                    converted.SetValue(System.Convert.ToInt32(((EnumValue)right).GetEnum()));
                     return MethodInterpreter.IsLessThan(left, converted);
                 }
                 result = (((IntegerValue)left).GetValue() < ((IntegerValue)right).GetValue());
@@ -58,7 +58,7 @@ internal sealed partial class MethodInterpreter {
                 }
                 if (right.GetTypeCode() == 17) {
                     LongValue widened = new LongValue();
-                    widened.Value(((long)(((IntegerValue)right).GetValue())));
+                    widened.Value(((IntegerValue)right).GetValue());
                     return MethodInterpreter.IsLessThan(left, widened);
                 }
                 result = (((LongValue)left).Value() < ((LongValue)right).Value());
@@ -162,14 +162,14 @@ internal sealed partial class MethodInterpreter {
             }
             else if (right.GetTypeCode() == 23) {
                 LongValue widened = new LongValue();
-                widened.Value(((long)(((IntegerValue)left).GetValue())));
+                widened.Value(((IntegerValue)left).GetValue());
                 return this.AddInt64(widened, right, checkOverflow, unsigned);
             }
             else if (right.GetTypeCode() == 16) {
                 Type underlying = Enum.GetUnderlyingType(right.ToObject().GetType());
                 if (((underlying == typeof(long)) || (underlying == typeof(ulong)))) {
                     LongValue widened = new LongValue();
-                    widened.Value(((long)(((IntegerValue)left).GetValue())));
+                    widened.Value(((IntegerValue)left).GetValue());
                     LongValue enumValue = new LongValue();
                     enumValue.Value(System.Convert.ToInt64(right.ToObject()));
                     return this.AddInt64(widened, enumValue, checkOverflow, unsigned);
@@ -185,7 +185,7 @@ internal sealed partial class MethodInterpreter {
             }
             else if (right.GetTypeCode() == 17) {
                 LongValue widened = new LongValue();
-                widened.Value(((long)(((IntegerValue)right).GetValue())));
+                widened.Value(((IntegerValue)right).GetValue());
                 return this.AddInt64(left, widened, checkOverflow, unsigned);
             }
             else if (right.GetTypeCode() == 16) {
@@ -481,12 +481,12 @@ internal sealed partial class MethodInterpreter {
                 throw new InvalidOperationException();
         }
         IntegerValue result = new IntegerValue();
-        result.SetValue(((int)(converted)));
+        result.SetValue(converted);
         this.PushValue(result);
     }
     private static RangeInfo ReadRange(BinaryDataReader reader) {
         RangeInfo range = new RangeInfo();
-        range.Kind(((int)(reader.ReadByte())));
+        range.Kind(reader.ReadByte());
         range.CatchType(reader.ReadInt32());
         range.TryStart(reader.ReadUInt32());
         range.TryEnd(reader.ReadUInt32());
@@ -597,20 +597,20 @@ internal sealed partial class MethodInterpreter {
     private void ExecuteLoadLocalAddress(ValueDescriptor operand) {
         Int64Value index = ((Int64Value)(operand));
         ByteArrayValue reference = new ByteArrayValue();
-        reference.SetIndex(((int)(index.GetValue())));
+        reference.SetIndex(index.GetValue());
         this.PushValue(reference);
     }
     private void ExecuteLoadLocalAddressShort(ValueDescriptor operand) {
         ByteValue index = ((ByteValue)(operand));
         ByteArrayValue reference = new ByteArrayValue();
-        reference.SetIndex(((int)(index.Value())));
+        reference.SetIndex(index.Value());
         this.PushValue(reference);
     }
     private void ExecuteInstructions() {
         long offset = this.codeReader.GetSource().GetOffset();
         while (!this.hasReturned) {
             if (this.pendingTarget.HasValue) {
-                this.codeReader.GetSource().SetOffset(((long)(this.pendingTarget.Value)));
+                this.codeReader.GetSource().SetOffset(this.pendingTarget.Value);
                 this.pendingTarget = null;
             }
             this.RunToNextJump();
@@ -640,7 +640,7 @@ internal sealed partial class MethodInterpreter {
                 throw new InvalidOperationException();
         }
         IntegerValue result = new IntegerValue();
-        result.SetValue(((int)(converted)));
+        result.SetValue(converted);
         this.PushValue(result);
     }
     private void ConvertToInt64Value(bool checkOverflow) {
@@ -788,14 +788,14 @@ internal sealed partial class MethodInterpreter {
             }
             else if (right.GetTypeCode() == 23) {
                 LongValue widened = new LongValue();
-                widened.Value(((long)(((IntegerValue)left).GetValue())));
+                widened.Value(((IntegerValue)left).GetValue());
                 return this.SubtractInt64(widened, right, checkOverflow, unsigned);
             }
             else if (right.GetTypeCode() == 16) {
                 Type underlying = Enum.GetUnderlyingType(right.ToObject().GetType());
                 if (((underlying == typeof(long)) || (underlying == typeof(ulong)))) {
                     LongValue widened = new LongValue();
-                    widened.Value(((long)(((IntegerValue)left).GetValue())));
+                    widened.Value(((IntegerValue)left).GetValue());
                     LongValue enumValue = new LongValue();
                     enumValue.Value(System.Convert.ToInt64(right.ToObject()));
                     return this.SubtractInt64(widened, enumValue, checkOverflow, unsigned);
@@ -811,7 +811,7 @@ internal sealed partial class MethodInterpreter {
             }
             else if (right.GetTypeCode() == 17) {
                 LongValue widened = new LongValue();
-                widened.Value(((long)(((IntegerValue)right).GetValue())));
+                widened.Value(((IntegerValue)right).GetValue());
                 return this.SubtractInt64(left, widened, checkOverflow, unsigned);
             }
             else if (right.GetTypeCode() == 16) {
@@ -858,7 +858,7 @@ internal sealed partial class MethodInterpreter {
             case  17:
                 if (right.GetTypeCode() == 16) {
                     IntegerValue converted = new IntegerValue();
-                    converted.SetValue(((int)(System.Convert.ToInt32(((EnumValue)right).GetEnum()))));
+                    converted.SetValue(System.Convert.ToInt32(((EnumValue)right).GetEnum()));
                     return MethodInterpreter.IsLessThanUnsigned(left, converted);
                 }
                 result = (((uint)(((IntegerValue)left).GetValue())) < ((uint)(((IntegerValue)right).GetValue())));
@@ -871,7 +871,7 @@ internal sealed partial class MethodInterpreter {
                 }
                 if (right.GetTypeCode() == 17) {
                     LongValue widened = new LongValue();
-                    widened.Value(((long)(((IntegerValue)right).GetValue())));
+                    widened.Value(((IntegerValue)right).GetValue());
                     return MethodInterpreter.IsLessThanUnsigned(left, widened);
                 }
                 result = (((ulong)(((LongValue)left).Value())) < ((ulong)(((LongValue)right).Value())));
@@ -892,7 +892,7 @@ internal sealed partial class MethodInterpreter {
     private void ExecuteStoreLocalIndexed(ValueDescriptor operand) {
         Int64Value index = ((Int64Value)(operand));
         ValueDescriptor value = this.PopOperand();
-        this.localValues[(int)index.GetValue()].ConvertFrom(value);
+        this.localValues[index.GetValue()].ConvertFrom(value);
     }
     private static void EmitUnboxOrCast(ILGenerator generator, Type type) {
         if (type.IsValueType || TypeHelper.Unwrap(type).IsGenericParameter) {
