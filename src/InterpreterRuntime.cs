@@ -23,7 +23,7 @@ internal sealed class BinaryDataReader : global::System.IDisposable {
         if ((encoding == null)) {
             throw new global::System.ArgumentNullException();
         }
-        if ((input.IsReadable() == false)) {
+        if (!input.IsReadable()) {
             throw new global::System.ArgumentException();
         }
         this.stream = input;
@@ -70,7 +70,7 @@ internal sealed class BinaryDataReader : global::System.IDisposable {
 
     public int PeekCharCode() {
         this.EnsureNotClosed();
-        if ((this.stream.CanSeek() == false)) {
+        if (!this.stream.CanSeek()) {
             return -1;
         }
         long origPos = this.stream.GetOffset();

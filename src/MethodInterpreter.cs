@@ -365,13 +365,13 @@ internal sealed partial class MethodInterpreter {
         lock (memberCache) {
             bool cacheable = true;
             object cached;
-            if ((cacheable == true) 
+            if (cacheable
                         && memberCache.TryGetValue(token, out cached)) {
                 return ((MethodBase)(cached));
             }
             if (memberToken.GetKind() == 0) {
                 MethodBase resolved = this.module.ResolveMethod(memberToken.GetToken());
-                if ((cacheable == true)) {
+                if (cacheable) {
                     memberCache.Add(token, resolved);
                 }
                 return resolved;
@@ -387,7 +387,7 @@ internal sealed partial class MethodInterpreter {
                 for (int index = 0; index < parameterTypes.Length; index++) {
                     parameterTypes[index] = this.ResolveType(record.Parameters()[index].GetToken(), true);
                 }
-                if ((declaringType.IsGenericType == true)) {
+                if (declaringType.IsGenericType) {
                     cacheable = false;
                 }
                 if (record.Name() == StringResolver.Lookup(233187176)) {
@@ -395,7 +395,7 @@ internal sealed partial class MethodInterpreter {
                     if (constructor == null) {
                         throw new Exception();
                     }
-                    if ((cacheable == true)) {
+                    if (cacheable) {
                         memberCache.Add(token, constructor);
                     }
                     return constructor;
@@ -424,7 +424,7 @@ internal sealed partial class MethodInterpreter {
                                 break;
                             }
                         }
-                        if ((mismatch == false)) {
+                        if (!mismatch) {
                             found = (candidate);
                             break;
                         }
@@ -433,7 +433,7 @@ internal sealed partial class MethodInterpreter {
                 if (found == null) {
                     throw new Exception(string.Format(StringResolver.Lookup(233187172), declaringType.Name, record.Name()));
                 }
-                if ((cacheable == true)) {
+                if (cacheable) {
                     memberCache.Add(token, found);
                 }
                 return found;
