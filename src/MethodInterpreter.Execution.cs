@@ -162,7 +162,7 @@ internal sealed partial class MethodInterpreter {
         while (!this.hasReturned && !this.pendingTarget.HasValue && (source.GetOffset() < source.GetLimit())) {
             this.currentOffset = (uint)source.GetOffset();
             int value = this.codeReader.ReadByte();
-            if (value == 0xFE) {
+            if (value == OpCodes.Prefix1.Value) {
                 value = (value << 8) | this.codeReader.ReadByte();
             }
             OpCode opCode;

@@ -45,7 +45,7 @@ internal sealed class BodyWriter
         return Bytes(new[] { o[4], o[7], o[5], o[2], o[1], o[0], o[3], o[6] });
     }
 
-    public BodyWriter Op(OpCode code) => code.Size == 2 ? Byte(0xFE).Byte(code.Value) : Byte(code.Value);
+    public BodyWriter Op(OpCode code) => code.Size == 2 ? Byte(OpCodes.Prefix1.Value).Byte(code.Value) : Byte(code.Value);
 
     // Writes at an earlier position, then goes on at the end.
     public BodyWriter At(int position, Action<BodyWriter> write)
