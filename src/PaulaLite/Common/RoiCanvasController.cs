@@ -232,7 +232,7 @@ public sealed class RoiCanvasController
                 Rois = (RoisCollection)serializer.ReadObject(inFile);
             }
         }
-        catch (Exception ex)
+        catch (Exception)
         {
             Rois = new RoisCollection(RoiType.Entry);
 
@@ -242,7 +242,7 @@ public sealed class RoiCanvasController
                 {
                     File.Delete(ROISFile);
                 }
-                catch (Exception exDelete)
+                catch (Exception)
                 {
                     return false;
                 }
