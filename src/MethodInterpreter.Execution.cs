@@ -458,7 +458,7 @@ internal sealed partial class MethodInterpreter {
         }
     }
     // A synchronized static method is called under its type's lock.
-    private void EnterInterlockedScope(ref ExecutionScope scope, MethodBase method, bool isVirtualCall) {
+    private void EnterSynchronizedScope(ref ExecutionScope scope, MethodBase method, bool isVirtualCall) {
         if (method.IsStatic && ((method.MethodImplementationFlags & MethodImplAttributes.Synchronized) != 0)) {
             scope.LockTarget = method.DeclaringType;
             Monitor.Enter(scope.LockTarget, ref scope.LockTaken);

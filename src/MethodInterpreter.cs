@@ -278,7 +278,7 @@ internal sealed partial class MethodInterpreter {
         Exception thrown;
         MethodInterpreter.ExecutionScope scope = default(MethodInterpreter.ExecutionScope);
         try {
-            this.EnterInterlockedScope(ref scope, method, isVirtualCall);
+            this.EnterSynchronizedScope(ref scope, method, isVirtualCall);
             for (index = (count - 1); (index >= 0); index--) {
                 argument = this.PopOperand();
                 rawArguments[index] = argument;
